@@ -21,9 +21,9 @@ public class Laser : MonoBehaviour
         {
             transform.Translate((target.position - transform.position).normalized * speed, Space.World);
             transform.LookAt(target);
-            // The 0.1 hit radius is smaller than the step of 2, so it hits only when a step
-            // happens to land within 0.1.
-            if ((target.position - transform.position).magnitude < 0.1)
+            // The hit radius is half a step, so a laser that reaches its target hits it within
+            // one more step instead of swinging back and forth across it.
+            if ((target.position - transform.position).magnitude < speed / 2)
             {
                 Destroy(target.gameObject);
                 Destroy(gameObject);
