@@ -29,6 +29,7 @@ public class JobTests : SceneTest
         var directions = new[] { Tile.NeighDirec.Right, Tile.NeighDirec.UpRight, Tile.NeighDirec.UpLeft, Tile.NeighDirec.Left, Tile.NeighDirec.DownLeft, Tile.NeighDirec.DownRight };
         Tile inner = scene.Tile(50, 50);
         Assert.All(directions, d => Assert.Equal(1, (inner.Neightbour(d).transform.position - inner.transform.position).magnitude, 3));
+        Assert.Equal(6, directions.Select(d => inner.Neightbour(d)).Distinct().Count());
         Assert.Equal(3, directions.Count(d => scene.Tile(0, 0).Neightbour(d) != null));
         Assert.Equal(4, directions.Count(d => scene.Tile(99, 50).Neightbour(d) != null));
 
@@ -58,11 +59,9 @@ public class JobTests : SceneTest
     [Fact]
     public void RightClickRemovesAPlainPipeWithItsSegments()
     {
-        scene.Over(10, 20);
-        scene.Down(0);
-        scene.Over(11, 20);
-        scene.Over(12, 20);
-        scene.Up(0);
+        Click(10, 20);
+        Click(11, 20);
+        Click(12, 20);
         Click(11, 20, 1);
         Assert.True(scene.Tile(11, 20).Inhabitant == null);
         Assert.Empty(Segments());
