@@ -5,16 +5,14 @@ namespace UnityEngine
 {
     public class Camera : Component
     {
-        public float fieldOfView = 60;
-
         /// <summary>
-        /// A perspective projection onto a screen of 1920 by 1080 pixels, origin bottom left; z is
-        /// the depth in front of the camera.
+        /// A perspective projection with a field of view of 60° onto a screen of 1920 by 1080
+        /// pixels, origin bottom left; z is the depth in front of the camera.
         /// </summary>
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float scale = 540 / (float)Math.Tan(fieldOfView * Mathf.PI / 360) / p.z;
+            float scale = 540 / (float)Math.Tan(Mathf.PI / 6) / p.z;
             return new Vector3(960 + p.x * scale, 540 + p.y * scale, p.z);
         }
     }
