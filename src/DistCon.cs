@@ -39,6 +39,17 @@ public class DistCon : MonoBehaviour
 
     void Update()
     {
+        // Destroyed targets are no longer returned by the tag search, so their wires go here.
+        for (int i = currentConnections.Count - 1; i >= 0; i--)
+        {
+            if (currentConnections[i] == null)
+            {
+                Destroy(currentLines[i].gameObject);
+                currentConnections.RemoveAt(i);
+                currentLines.RemoveAt(i);
+            }
+        }
+
         var otherObjs = GameObject.FindGameObjectsWithTag(targetTag);   
         foreach (GameObject g in otherObjs)
         {
@@ -69,8 +80,6 @@ public class DistCon : MonoBehaviour
             }
             else
             {
-                // Destroyed targets are no longer returned by the tag search, so their wires are
-                // never removed here.
                 if (currentConnections.Contains(g))
                 {
                     int i = currentConnections.IndexOf(g);

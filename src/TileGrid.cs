@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Builds a 100 by 100 hex grid and a city row along one edge.
+/// Builds a 100 by 100 hex grid and a city row along its diagonal.
 /// </summary>
 public class TileGrid : MonoBehaviour
 {

@@ -165,6 +165,11 @@ public class JobTests : SceneTest
         Vector3 start = worm.transform.position;
         scene.Frames(10);
         Assert.InRange((worm.transform.position - start).magnitude, 0.04f, 0.06f);
+
+        // The wire to a wall that is destroyed goes with it.
+        UnitAt(12, 24).Damage(3);
+        scene.Frames(1);
+        Assert.Empty(wall.GetComponent<DistCon>().lines());
     }
 
     [Fact]
