@@ -37,10 +37,10 @@ public class Tile : MonoBehaviour
     public List<GameObject> NeighbourInhabs()
     {
         // Edge tiles have null neighbours, which are skipped along with empty ones.
-        List<GameObject> google = new List<GameObject>();
+        List<GameObject> inhabs = new List<GameObject>();
         foreach (Tile t in neighbours)
-            if (t != null && t.Inhabitant != null) google.Add(t.Inhabitant);
-        return google;
+            if (t != null && t.Inhabitant != null) inhabs.Add(t.Inhabitant);
+        return inhabs;
     }
     
     void OnMouseEnter()
