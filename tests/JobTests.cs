@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One short test a job of shared/jobs.md, J1 to J12.
+/// One short test for each job the game offers.
 /// </summary>
 public class JobTests : SceneTest
 {
