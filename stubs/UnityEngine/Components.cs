@@ -76,11 +76,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        readonly Vector3[] positions = new Vector3[2];
-
         public void SetPosition(int index, Vector3 position)
         {
-            positions[index] = position;
         }
     }
 
